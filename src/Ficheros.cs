@@ -176,10 +176,10 @@ public static class Ficheros
                     pl.fichas[s].PosFicha = (PosicionFicha)int.Parse(f.Element("pos").Value.Trim());
                     if (pl.fichas[s].Cas != null)
                     {
-                        // Pieces in front use Position. Any other PosFicha uses Position2, the
+                        // Pieces in the first slot use Position. Any other PosFicha uses Position2, the
                         // second offset of the same square, so two pieces on one square do not
                         // overlap.
-                        if (pl.fichas[s].PosFicha == PosicionFicha.Delante)
+                        if (pl.fichas[s].PosFicha == PosicionFicha.Primera)
                         {
                             pl.fichas[s].prefab.transform.position = pl.fichas[s].Cas.Position;
                         }

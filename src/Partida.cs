@@ -120,7 +120,7 @@ public class Partida
     {
         get
         {
-            return players[turno].Tipo == TipoPlayer.Human;
+            return PlayersJuego[turno].Tipo == TipoPlayer.Human;
         }
     }
 
@@ -183,7 +183,7 @@ public class Partida
             int NumMaxPlayers =0; 
             if (tablero != null)
             {
-                if (TipoTablero == TipoTablero.Normal)
+                if (TipoTablero == TipoTablero.P4)
                     NumMaxPlayers = 4;
                 else
                     NumMaxPlayers = 6;
@@ -197,8 +197,8 @@ public class Partida
         get
         {
             int dados = 0;
-            // Any value other than Uno counts as two dice.
-            if (NumeroDados == NumDados.Uno)
+            // Any value other than uno counts as two dice.
+            if (NumeroDados == NumDados.uno)
                 dados = 1;
             else
                 dados = 2;
@@ -354,7 +354,7 @@ public class Partida
         }
 
         // Needs a human, fewer than 5 empty seats, and at least 6 - NumMaxPlayers empty seats. On
-        // the Normal board that allows 2 to 4 players. With no board, NumMaxPlayers is 0, so this
+        // the P4 board that allows 2 to 4 players. With no board, NumMaxPlayers is 0, so this
         // is always false.
         return (validos && total < 5 && (total >= (6 - NumMaxPlayers)));
     }
