@@ -55,6 +55,7 @@ public class AppScript : MonoBehaviour
     {
         opciones = new Opciones();
         appMode = AppMode.Start;
+        uiMode = UIMode.Main;
         appModeList = new List<AppMode>();
         uiModeList = new List<UIMode>();
         Ficheros.LeerOpciones();

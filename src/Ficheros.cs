@@ -550,9 +550,8 @@ public static class Ficheros
                 pl.StatTotal.PuntosContra = int.Parse(p.Element("puntosContra").Value.Trim());
                 pl.StatTotal.PuntosFavor = int.Parse(p.Element("puntosFavor").Value.Trim());
                 pl.StatTotal.Puntuacion = int.Parse(p.Element("puntuacion").Value.Trim());
-                // Progreso is read as an integer here, so a value written with a fractional part,
-                // such as "12.5", throws and stops the load of this player and of all later ones.
-                pl.StatTotal.Progreso = int.Parse(p.Element("progreso").Value.Trim());
+                // Progreso is read as a float, as GuardarEstadisticas writes it, such as "12.5".
+                pl.StatTotal.Progreso = float.Parse(p.Element("progreso").Value.Trim());
                 i++;
             }
         }

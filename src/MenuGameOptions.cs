@@ -89,8 +89,8 @@ public class MenuGameOptions : MonoBehaviour
                 }
                 else
                 {
-                    // An Error dialog's Accept in MenuMsg goes to the main menu.
-                    Dialogo.CrearDialogo(Localization.Localize("Error"), Localization.Localize("QErrorPlayers"), FuncionMensaje.Error, TipoMensaje.Ok, AppScript.appMode, AppScript.uiMode);
+                    // An Error dialog's Accept in MenuMsg goes to the main menu, and Cancel back here.
+                    Dialogo.CrearDialogo(Localization.Localize("Error"), Localization.Localize("QErrorPlayers"), FuncionMensaje.Error, TipoMensaje.OkCancel, AppScript.appMode, AppScript.uiMode);
                 }
                 break;
             // The button names are numbered from 1 and the player indexes from 0.
