@@ -228,7 +228,10 @@ public static class Ficheros
             sb.AppendLine("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
             sb.AppendLine("<Partida>");
             sb.AppendLine("<turno>");
-            sb.AppendLine(AppScript.partida.Turno.ToString());
+            // LeerPartida rebuilds the players in seat order (CrearJugadores), not in the order of
+            // the draw, so the turn is written as the current player's place in seat order.
+            Player actual = AppScript.partida.PlayersJuego.ElementAtOrDefault(AppScript.partida.Turno);
+            sb.AppendLine(Math.Max(0, AppScript.partida.Players.FindAll(p => p.Tipo != TipoPlayer.No).IndexOf(actual)).ToString());
             sb.AppendLine("</turno>");
             sb.AppendLine("<ronda>");
             sb.AppendLine(AppScript.partida.Ronda.ToString());

@@ -21,9 +21,16 @@ public class Guardar
         Escena.Escribir("txtP1", "Ana");
         Mesa.Pulsar("PlayGamePlayers");
         Partida antes = AppScript.partida;
-        Mesa.Turno(1);
+        Player[] j = antes.PlayersJuego.ToArray();
+        for (int i = 0; i < j.Length; i++)
+        {
+            Mesa.Tirar(j[i], i == 2 ? 6 : 1 + i);
+            j[i].dados[0].Seleccionado = true;
+        }
+        AppScript.gameMode = GameState.SorteoRoll;
         Escena.Correr();
-        int[] casillas = antes.AllFichas().Select(f => f.Cas.Id).ToArray();
+        Assert.Same(j[2], antes.PlayersJuego[0]);
+        int[] casillas = antes.AllFichas().OrderBy(f => f.Jugador.Id).Select(f => f.Cas.Id).ToArray();
         string[] consola = antes.MensajesConsola.Select(m => m.Texto).ToArray();
         Assert.NotEmpty(consola);
 
@@ -34,11 +41,10 @@ public class Guardar
         Mesa.Pulsar("ContinueGameMain");
         Assert.Equal(UIMode.Game, AppScript.uiMode);
         Assert.Equal("Ana", p.JugadorActual.Nombre);
-        Assert.Equal(antes.Turno, p.Turno);
-        Assert.Equal(antes.Ronda, p.Ronda);
-        Assert.Equal(casillas, p.AllFichas().Select(f => f.Cas.Id));
-        Assert.Equal(consola, p.MensajesConsola.Select(m => m.Texto));
         Assert.Equal(GameState.TirarDados, AppScript.gameMode);
+        Assert.Equal(antes.Ronda, p.Ronda);
+        Assert.Equal(casillas, p.AllFichas().OrderBy(f => f.Jugador.Id).Select(f => f.Cas.Id));
+        Assert.Equal(consola, p.MensajesConsola.Select(m => m.Texto));
     }
 
     [Fact]

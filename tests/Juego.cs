@@ -44,6 +44,21 @@ public class Juego
         Assert.True(verde.UltimaTirada.Procesada);
     }
 
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ConUnCincoUnaFichaSaleDeCasaSolaSiFichaSalida(bool fichaSalida)
+    {
+        Mesa.Jugar();
+        AppScript.opciones.fichaSalida = fichaSalida;
+        Player verde = Mesa.Turno(0);
+        Mesa.Tirar(verde, 5);
+        AppScript.gameMode = GameState.Roll;
+        Escena.Frame();
+        Escena.Frame();
+        Assert.Equal(fichaSalida ? GameState.Movimiento : GameState.SeleccionFicha, AppScript.gameMode);
+    }
+
     [Fact]
     public void ConDosDadosSeJuegaElElegido()
     {

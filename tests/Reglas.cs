@@ -51,6 +51,33 @@ public class Reglas
     }
 
     [Fact]
+    public void LasOpcionesCambianLasBarrerasYElSeis()
+    {
+        Mesa.Jugar();
+        Player verde = Mesa.Turno(0);
+        Player amarillo = AppScript.partida.Players[1];
+        Casilla blanca = verde.trayecto[3], segura = verde.trayecto[7];
+        Mesa.Poner(verde, 1, 3);
+        Mesa.Poner(verde, 2, 3);
+        Mesa.Poner(verde, 3, 7);
+        Mesa.Poner(amarillo, 1, amarillo.trayecto.IndexOf(segura));
+        Assert.False(blanca.Seguro);
+        Assert.False(blanca.Bloqueada());
+        Assert.False(segura.Bloqueada());
+        AppScript.opciones.barrerasBlancas = true;
+        AppScript.opciones.barrerasMulti = true;
+        Assert.True(blanca.Bloqueada());
+        Assert.True(segura.Bloqueada());
+
+        Mesa.Poner(verde, 4, 20);
+        Mesa.Tirar(verde, 6);
+        Assert.Equal(6, verde.dados[0].Valor);
+        AppScript.opciones.contar6 = true;
+        Mesa.Tirar(verde, 6);
+        Assert.Equal(7, verde.dados[0].Valor);
+    }
+
+    [Fact]
     public void SalirSobreUnRivalLoComeYLlegarAMetaPremia()
     {
         Mesa.Jugar();
