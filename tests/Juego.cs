@@ -42,6 +42,11 @@ public class Juego
         Assert.Same(verde.trayecto[13], f1.Cas);
         Assert.Equal(f1.Cas.Position, f1.prefab.transform.position);
         Assert.True(verde.UltimaTirada.Procesada);
+        Escena.Frame();
+        Assert.Equal("Player 1", GameObject.Find("P1Name").GetComponent<TextMesh>().text);
+        Assert.Equal((14 * 100f / (4 * 71)).ToString("##0.00") + "%", GameObject.Find("P1Porc").GetComponent<TextMesh>().text);
+        Assert.True(Mesa.Visible("P1Turno"));
+        Assert.Equal(new Vector3(-100, -100, -100), GameObject.Find("P5").transform.position);
     }
 
     [Theory]
@@ -100,6 +105,8 @@ public class Juego
         Escena.Correr();
         Assert.Equal(1, p.Ronda);
         Assert.Contains(p.PlayersJuego[0], new[] { j[1], j[2] });
+        Assert.Contains(p.MensajesConsola, m => m.Texto == Localization.Localize("NuevaRonda") + " 1");
+        Assert.EndsWith(p.MensajesConsola.Last().Texto, Mesa.Texto("lblConsola"));
     }
 
     [Fact]
