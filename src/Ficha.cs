@@ -228,7 +228,7 @@ public class Ficha:MonoBehaviour
 		
 		//Comprobar si hay fichas delante
 		for (int i = cas + 1; i < cas + tirada; i++) {
-			if (cas + tirada < player.trayecto.Count) {
+			if (cas + tirada <= player.trayecto.Count) {
 				if (player.trayecto [i].Bloqueada ()) {
 					return false;
 				}

@@ -271,9 +271,8 @@ public class Partida
                             {
                                 if (f.CasTo.Ocupada())
                                 {
-                                    // This reads the occupant from f.Cas, so it must run before
-                                    // f.Cas is overwritten with CasTo further down.
-                                    Ficha fichaComida = f.Cas.getFichaPos1();
+                                    // The occupant of the target square, in its first slot.
+                                    Ficha fichaComida = f.CasTo.getFichaPos1();
                                     if (fichaComida.Jugador.Color != f.Jugador.Color)
                                     {
                                         // The captured piece returns to its own home square,

@@ -48,6 +48,9 @@ public class Reglas
         Mesa.Poner(verde, 4, 68);
         Assert.False(f4.PuedeMoverse(4));
         Assert.True(f4.PuedeMoverse(3));
+        Mesa.Poner(verde, 2, 69);
+        Mesa.Poner(verde, 3, 69);
+        Assert.False(f4.PuedeMoverse(3));
     }
 
     [Fact]
@@ -99,6 +102,18 @@ public class Reglas
         f3.MoverFicha(3);
         Assert.Same(verde.metas[2], f3.CasTo);
         Assert.Equal(10, verde.mueve);
+
+        // A capture still pending when the turn is consolidated sends home the piece on the target.
+        Ficha f4 = Mesa.Poner(verde, 4, 5);
+        Ficha ocupante = Mesa.Poner(amarillo, 2, amarillo.trayecto.IndexOf(verde.trayecto[10]));
+        Mesa.Poner(amarillo, 3, amarillo.trayecto.IndexOf(verde.trayecto[10]));
+        f4.CasTo = verde.trayecto[10];
+        verde.mueve = 20;
+        verde.UltimaTirada.Tiradas.ForEach(t => t.Procesada = true);
+        AppScript.gameMode = GameState.CambioTurno;
+        AppScript.partida.ConsolidarPartida();
+        Assert.Same(amarillo.casas[1], ocupante.Cas);
+        Assert.Same(verde.trayecto[10], f4.Cas);
     }
 
     [Fact]
