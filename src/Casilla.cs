@@ -98,7 +98,7 @@ public class Casilla
 
     private int FichasRivales(int n, int sentido)
     {
-        List<Casilla> bucle = Tab.Casillas.Where(c => !c.Casa && !c.Meta && !c.Pasillo).OrderBy(c => c.Id).ToList();
+        List<Casilla> bucle = Tab.Bucle();
         int i = bucle.IndexOf(this);
         if (i < 0)
             return 0;

@@ -135,7 +135,7 @@ public class Player
     public void ActualizarTrayecto()
     {
         List<Casilla> todas = AppScript.partida.Tab.Casillas.OrderBy(c => c.Id).ToList();
-        List<Casilla> bucle = todas.Where(c => !c.Casa && !c.Meta && !c.Pasillo).ToList();
+        List<Casilla> bucle = AppScript.partida.Tab.Bucle();
         trayecto.Clear();
         int i = bucle.FindIndex(c => c.InicioTrayecto && c.Color == color);
         while (true)

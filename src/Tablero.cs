@@ -33,4 +33,12 @@ public class Tablero
     {
         return casillas.FirstOrDefault(c => c.Id == id);
     }
+
+    /// <summary>
+    /// The loop squares, neither home, goal nor corridor, in Id order.
+    /// </summary>
+    public List<Casilla> Bucle()
+    {
+        return casillas.Where(c => !c.Casa && !c.Meta && !c.Pasillo).OrderBy(c => c.Id).ToList();
+    }
 }
