@@ -211,7 +211,6 @@ public class Ficha:MonoBehaviour
 		}
 
 		int cas = 0;
-		int cas_to = 0;
 
 		cas = player.trayecto.IndexOf (Cas);
 		
@@ -295,7 +294,6 @@ public class Ficha:MonoBehaviour
 		int fichas_detras_daño_dest = 0;
 
 		int casilla_actual = 0;
-		int casilla_dest = 0;
 
 		if (Cas.Casa) {
 			return 1;
@@ -304,10 +302,7 @@ public class Ficha:MonoBehaviour
 		casilla_actual = player.trayecto.IndexOf (Cas);
 		if (casilla_actual + tirada < player.trayecto.Count) {
 				
-			Casilla nueva_dest = new Casilla ();
-			nueva_dest = Jugador.trayecto [casilla_actual + tirada];//Casilla donde quiero ir
-			
-			casilla_dest = player.trayecto.IndexOf (nueva_dest);
+			Casilla nueva_dest = Jugador.trayecto [casilla_actual + tirada];//Casilla donde quiero ir
 			
 			origen_seguro = Cas.Seguro || Cas.Pasillo;
 			destino_seguro = nueva_dest.Seguro || nueva_dest.Pasillo;
@@ -590,7 +585,6 @@ public class Ficha:MonoBehaviour
 	{
 		// Only a finished tap counts, and only while a piece is being chosen.
 		if (e.State == Gesture.GestureState.Ended) {
-			TapGesture gesture = sender as TapGesture;
 			int idFicha = 0;
 
 			if (AppScript.gameMode == GameState.SeleccionFicha && GetComponent<Ficha>() != null) {

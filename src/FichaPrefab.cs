@@ -26,7 +26,6 @@ public class FichaPrefab:MonoBehaviour
 	private void HandleTapStateChanged(object sender, GestureStateChangeEventArgs e)		
 	{
 		if (e.State == Gesture.GestureState.Ended) {
-			TapGesture gesture = sender as TapGesture;
 		} 
 	}
 	
