@@ -48,46 +48,41 @@ public class HUD
     /// </summary>
     public void Actualizar(Vector3 pos, string nombre, float porc, int fichasMeta, int fichasComidas, int fichasPerdidas, TipoPlayer tipo)
     {
-        TextMesh aux = new TextMesh();
-        TextMesh aux2 = new TextMesh();
-        TextMesh aux3 = new TextMesh();
-        MeshAtlas mesh = new MeshAtlas();
-        
         Panel.transform.position = pos;
         
         if (Datos.GetComponent<TextMesh>() != null)
         {
-            aux3 = Datos.GetComponent<TextMesh>();
+            TextMesh datos = Datos.GetComponent<TextMesh>();
             // Shown as "at home/captured/lost", for example "2/1/0".
-            aux3.text = fichasMeta.ToString()+"/"+fichasComidas.ToString()+"/"+fichasPerdidas.ToString();
+            datos.text = fichasMeta.ToString()+"/"+fichasComidas.ToString()+"/"+fichasPerdidas.ToString();
         }
 
         if (Porcentaje.GetComponent<TextMesh>() != null)
         {
-            aux2 = Porcentaje.GetComponent<TextMesh>();
-            aux2.text = porc.ToString("##0.00")+"%";
+            TextMesh porcentaje = Porcentaje.GetComponent<TextMesh>();
+            porcentaje.text = porc.ToString("##0.00")+"%";
         }
 
         if (Nombre.GetComponent<TextMesh>() != null)
         {
-            aux = Nombre.GetComponent<TextMesh>();
+            TextMesh texto = Nombre.GetComponent<TextMesh>();
             // Names longer than 12 characters are cut to their first 12 so they fit the panel.
             if (nombre.Length > 12)
             {
-                aux.text = nombre.Substring(0, 12);
+                texto.text = nombre.Substring(0, 12);
             }
             else
             {
-                aux.text = nombre;
+                texto.text = nombre;
             }
         }
         
         if (Icono.GetComponent<MeshAtlas>() != null)
         {
-            mesh = Icono.GetComponent<MeshAtlas>();
+            MeshAtlas icono = Icono.GetComponent<MeshAtlas>();
             // The sprite name comes from the enum's integer value, so reordering TipoPlayer
             // changes which icon is shown.
-            mesh.spriteName = "Player" + ((int)tipo).ToString();
+            icono.spriteName = "Player" + ((int)tipo).ToString();
         }
 
         //Barra
