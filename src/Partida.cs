@@ -139,12 +139,12 @@ public class Partida
     {
         get
         {
-            List<Ficha> segmentedList = new List<Ficha>();
+            List<Ficha> fichas = new List<Ficha>();
             foreach (Player player in Players)
             {
-                segmentedList.AddRange(player.Fichas);
+                fichas.AddRange(player.Fichas);
             }
-            return segmentedList;
+            return fichas;
         }
     }
 
@@ -180,15 +180,15 @@ public class Partida
     {
         get
         {
-            int NumMaxPlayers =0; 
+            int numMaxPlayers = 0;
             if (tablero != null)
             {
                 if (TipoTablero == TipoTablero.P4)
-                    NumMaxPlayers = 4;
+                    numMaxPlayers = 4;
                 else
-                    NumMaxPlayers = 6;
+                    numMaxPlayers = 6;
             }
-            return NumMaxPlayers;
+            return numMaxPlayers;
         }
     }
 
@@ -374,8 +374,7 @@ public class Partida
     public Player PlayerByColor(ColorJuego color)
     {
         // First() throws if no player in the game has this colour.
-        Player player = playersJuego.Where(p => p.Color == color).First();
-        return player;
+        return playersJuego.Where(p => p.Color == color).First();
     }
 
     public List<Ficha> AllFichas()
