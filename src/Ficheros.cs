@@ -25,7 +25,6 @@ public static class Ficheros
         // position, so the number of Player elements in the file must not exceed
         // AppScript.partida.Players, or the index throws and the load stops halfway.
         String path = Application.persistentDataPath + "/Partida.xml";
-        XDocument xdoc = new XDocument();
         try
         {
             //importante que el recurso se guarde en un MEMORYSTREAM para parsearlo con XDOCUMENT
@@ -35,7 +34,7 @@ public static class Ficheros
             Stream stream = new MemoryStream(info);
             StreamReader sr = new StreamReader(stream);
             XmlReader xmlReader = XmlReader.Create(sr);
-            xdoc = XDocument.Load(xmlReader);
+            XDocument xdoc = XDocument.Load(xmlReader);
             XElement xPartida = xdoc.Element("Partida");
             //Datos de la partida
             AppScript.partida.Turno = int.Parse(xPartida.Element("turno").Value.Trim());
@@ -525,13 +524,12 @@ public static class Ficheros
         try
         {
             String path = Application.persistentDataPath + "/Estadisticas.xml";
-            XDocument xdoc = new XDocument();
             //importante que el recurso se guarde en un MEMORYSTREAM para parsearlo con XDOCUMENT
             Byte[] info = System.IO.File.ReadAllBytes(path);
             Stream stream = new MemoryStream(info);
             StreamReader sr = new StreamReader(stream);
             XmlReader xmlReader = XmlReader.Create(sr);
-            xdoc = XDocument.Load(xmlReader);
+            XDocument xdoc = XDocument.Load(xmlReader);
             XElement xEstadisticas = xdoc.Element("Estadisticas");
             //Obtenemos los jugadores
             XElement xPlayers = xEstadisticas.Element("Players");
