@@ -227,10 +227,8 @@ public class Ficha:MonoBehaviour
 		
 		//Comprobar si hay fichas delante
 		for (int i = cas + 1; i < cas + tirada; i++) {
-			if (cas + tirada <= player.trayecto.Count) {
-				if (player.trayecto [i].Bloqueada ()) {
-					return false;
-				}
+			if (player.trayecto [i].Bloqueada ()) {
+				return false;
 			}
 		}
 
